@@ -310,7 +310,7 @@ public class GameOverUI : MonoBehaviour,UIBase {
 
                 SoundMgr.Instance.PlaySound(ClipName.ClipName_Victory);
             }
-            else if (PlayerMgr.player_Self.playerGameStateType == EmPlayerGameStateType.EmPlayerGameStateType_Failure)
+            else if (PlayerMgr.player_Self.playerGameStateType == EmPlayerGameStateType.EmPlayerGameStateType_Fail)
             {
 
                 activeTarget = vedios[1].Find("img").GetComponent<RectTransform>();

@@ -131,6 +131,7 @@ public class MainUI : MonoBehaviour, UIBase
 			roleIcon.sprite = Resources.Load<Sprite> (itemData.path);
 		}
 		coinTxt.text =  PlayerMgr.player_Self.GetCoins().ToString();
+		doubleCoinBut.SetActive (GameMgr.instance.IsShowDoubleCoin ());
 
 		playerName.text = PlayerMgr.player_Self.name;
 

@@ -8,7 +8,7 @@ public class Player : MonoBehaviour {
     void Update () {
         // Nothing runs outside the playing state, so a finished round keeps its recorded time and
         // result.
-        if (FightSceneMgr.gameStateType != EmGameStateType.gameStateType_Playing) return;
+        if (FightSceneMgr.gameStateType != EmGameStateType.EmGameStateType_Playing) return;
         if (PlayerMgr.player_Self.playerGameStateType == EmPlayerGameStateType.EmPlayerGameStateType_Success) {
             PlayerMgr.player_Self.LeftTime = Single<UIMgr>.Instance.shenxueUI.tt.leftTime;
             return;

@@ -135,6 +135,7 @@ public class PlayerMgr {
         player_Self.duanWeiType = (EmDuanWeiType)Single<DataMgr>.Instance.GetCacheData_Int("player_duanwei",1);
         player_Self.duanWei_da_Type = (EmDuanWeiType)Single<DataMgr>.Instance.GetCacheData_Int("player_duanwei_da",1001);
         player_Self.touxiangid =Single<DataMgr>.Instance.GetCacheData_Int("player_headIcon",2);
+        player_Self.kaPaiId = Single<DataMgr>.Instance.GetCacheData_Int("player_KapaiIcon",11);
         player_Self.AddCoins(Single<DataMgr>.Instance.GetCacheData_Int("player_coins",0),true);
         player_Self.curDuanweiLevelUpNum = Single<DataMgr>.Instance.GetCacheData_Int("player_curDuanWeiLevelUpNum",0);
         player_Self.roleId = Single<DataMgr>.Instance.GetCacheData_Int("player_role_id",2);

@@ -532,6 +532,7 @@ public class RuleMgr : MonoBehaviour
                                 TryCancelHeighQiQiu(qiQiu);
                                 curSelecedQiQiuCount += 1;
                                 selectedQiQiuList.Add(qiQiu);
+                                linePos1 = qiQiu.transform.position;
 
                                 if (FightSceneMgr.sceneType == EmFightType.EmSceneType_BeiKao)
                                 {
@@ -575,6 +576,7 @@ public class RuleMgr : MonoBehaviour
                                 TryCancelHeighQiQiu(qiQiu);
                                 curSelecedQiQiuCount += 1;
                                 selectedQiQiuList.Add(qiQiu);
+                                linePos1 = qiQiu.transform.position;
 
                                 if (FightSceneMgr.sceneType == EmFightType.EmSceneType_BeiKao)
                                 {
@@ -617,6 +619,7 @@ public class RuleMgr : MonoBehaviour
                                 // The first pick needs no type check, since the list is empty.
                                 curSelecedQiQiuCount += 1;
                                 selectedQiQiuList.Add(qiQiu);
+                                linePos1 = qiQiu.transform.position;
 
                                 if (FightSceneMgr.sceneType == EmFightType.EmSceneType_BeiKao)
                                 {

@@ -1,0 +1,9 @@
+/// <summary>
+/// 界面接口
+/// </summary>
+public interface UIBase
+{
+    void Open();
+    void Close();
+    void Refresh();
+}
