@@ -86,7 +86,8 @@ public static class Scenes
     {
         GameObject mask = Go("Mask", root, false);
         Place(mask.transform, 360, 640);
-        mask.AddComponent<BoxCollider2D>().size = new Vector2(720, 1280);
+        ((RectTransform)mask.transform).sizeDelta = new Vector2(720, 1280);
+        mask.AddComponent<Image>();
         Ui<TiShiTips>("Tips", root, false);
     }
 
@@ -170,8 +171,10 @@ public static class Scenes
             Place(fight.parentList_ShenXue.AddSlot(ui, "sx_slot" + i), 120 + 160 * (i % 4), 1000 - 160 * (i / 4));
         }
         Ui<BeiKaoUI>("BeiKaoUI", ui, false);
-        var shenxue = Ui<ShenXueUI>("ShenXueUI", ui, false, s => s.TishiTran = Ui<TiShiTips>("TishiTran", s.transform, false).transform);
+        var shenxue = Ui<ShenXueUI>("ShenXueUI", fight.shenxue_bg.transform, true, s => s.TishiTran = Ui<TiShiTips>("TishiTran", s.transform, false).transform);
         shenxue.TishiTran.GetComponent<TiShiTips>().text.text = "金币不足!";
+        foreach (var pair in new[] { (shenxue.ci_list_1, shenxue.ci_list_1_root), (shenxue.ci_list_2, shenxue.ci_list_2_root), (shenxue.ci_list_3, shenxue.ci_list_3_root) })
+            foreach (Text zi in pair.Item1) zi.transform.parent = pair.Item2.transform;
         foreach (Image icon in new[] { shenxue.player_duanweiIcon, shenxue.AI_duanweiIcon }) Add<Text>(Go("name", icon.transform));
         foreach (ItemAnim anim in new[] { shenxue.player_timeAnim, shenxue.AI_timeAnim, shenxue.player_fenshuAnim, shenxue.AI_fenshuAnim })
             anim.gameObject.AddComponent<DOTweenAnimation>().animationType = DOTweenAnimationType.LocalMove;
@@ -179,11 +182,16 @@ public static class Scenes
         foreach (GameObject panel in new[] { over.successObj_beiKao, over.failObj_beikao, over.successObj_shenxue, over.failObj_shenxue }) panel.SetActive(false);
         foreach (var ui2 in over.dwUIList) RewardIcons(ui2);
         foreach (var v in over.vedios) Go("img", v);
+        // Each panel holds what its branch of GameOverUI.Refresh fills.
+        GameObject[] panels = { over.successObj_beiKao, over.failObj_beikao, over.successObj_shenxue, over.failObj_shenxue };
+        for (int i = 0; i < 4; i++) over.vedios[i].parent = panels[i].transform;
         for (int i = 0; i < over.coinLabList.Count; i++)
-        {
-            Transform node = Go("coins" + i, Go("reward" + i, over.transform).transform).transform;
-            over.coinLabList[i].transform.parent = node;
-        }
+            over.coinLabList[i].transform.parent = Go("coins", Go("reward", panels[i == 0 ? 0 : i + 1].transform).transform).transform;
+        over.miaoshu_suc[0].transform.parent = panels[0].transform;
+        over.miaoshu_suc[1].transform.parent = panels[2].transform;
+        over.miaoshu_fail[0].transform.parent = panels[1].transform;
+        over.dwUIList[0].transform.parent = panels[2].transform;
+        over.dwUIList[1].transform.parent = panels[3].transform;
         for (int i = 0; i < 2; i++)
         {
             GameObject but = Go("doubBut" + i, over.transform);
@@ -222,7 +230,7 @@ public static class Scenes
     static UIMeshLineItem Line(Transform parent)
     {
         var item = Ui<UIMeshLineItem>("Line", parent, false);
-        Ui<UIMeshLine>("line", item.transform);
+        Ui<UIMeshLine>("line", item.transform).raycastTarget = false;
         return item;
     }
 }

@@ -1,8 +1,9 @@
 // Stand-in for Unity's UI (UnityEngine.UI), its pointer events (UnityEngine.EventSystems) and
 // UnityEvent (UnityEngine.Events): only the members the game calls. Nothing is drawn; the widgets
-// keep their values, and pointer events go to the object under the pointer.
+// keep their values, and pointer events go to the topmost graphic under the pointer.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.EventSystems
@@ -27,8 +28,7 @@ namespace UnityEngine.EventSystems
         /// <summary>Down when the button goes down, enter when the pointer moves onto a new object.</summary>
         internal static void Dispatch()
         {
-            Collider2D col = Physics2D.OverlapPoint(Input.mousePosition);
-            GameObject target = col ? col.gameObject : null;
+            GameObject target = Raycast(Input.mousePosition);
             var data = new PointerEventData { position = Input.mousePosition };
             if (target != hover)
             {
@@ -36,6 +36,21 @@ namespace UnityEngine.EventSystems
                 if (target) Execute<IPointerEnterHandler>(target, h => h.OnPointerEnter(data));
             }
             if (target && Input.GetMouseButtonDown(0)) Execute<IPointerDownHandler>(target, h => h.OnPointerDown(data));
+        }
+
+        /// <summary>The topmost graphic under the point: the last one in hierarchy order.</summary>
+        static GameObject Raycast(Vector2 p)
+        {
+            GameObject hit = null;
+            foreach (var root in Engine.roots.ToList())
+                foreach (var g in root.GetComponentsInChildren<UI.Graphic>())
+                {
+                    Vector3 c = g.transform.position, s = g.transform.lossyScale;
+                    Vector2 size = g.rectTransform.sizeDelta;
+                    if (g.raycastTarget && Math.Abs(p.x - c.x) <= size.x * Math.Abs(s.x) / 2 && Math.Abs(p.y - c.y) <= size.y * Math.Abs(s.y) / 2)
+                        hit = g.gameObject;
+                }
+            return hit;
         }
 
         static void Execute<T>(GameObject go, Action<T> call)
@@ -68,6 +83,7 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public Color color = Color.white;
+        public bool raycastTarget = true;
         public RectTransform rectTransform => (RectTransform)transform;
         public void SetVerticesDirty() { }
     }
