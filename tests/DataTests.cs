@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
-public class DataTests : IClassFixture<StartedGame>
+[Collection("started game")]
+public class DataTests
 {
     static GameMgr Mgr => GameMgr.instance;
 
