@@ -67,17 +67,21 @@ public class GuanQiaData
         return GetBeiKaoList().TrueForAll(d => PlayerMgr.player_Self.curDaChuList.Contains(d.id));
     }
 
+    /// <summary>
+    /// The stage's questions in random order, those already answered this match first: question n
+    /// (index n-1) is then always one not yet answered, since at most n-1 were.
+    /// </summary>
     public List<DuoYingZiData> GetShenXueDuoYinZiListByDiff(int diff)
     {
         if (shenxueList == null)
         {
             List<DuoYingZiData> all = new List<DuoYingZiData>(GameMgr.instance.duoYingZiDic_key_duanwei[(EmDuanWeiType)diff]);
             shenxueList = new List<DuoYingZiData>();
-            while (shenxueList.Count < PlayerMgr.player_Self.tiResultList.Length && all.Count > 0)
+            while (all.Count > 0)
             {
-                int index = UnityEngine.Random.Range(0, all.Count);
-                shenxueList.Add(all[index]);
-                all.RemoveAt(index);
+                DuoYingZiData data = all[UnityEngine.Random.Range(0, all.Count)];
+                all.Remove(data);
+                shenxueList.Insert(PlayerMgr.player_Self.curDaChuList.Contains(data.id) ? 0 : shenxueList.Count, data);
             }
         }
         return shenxueList;

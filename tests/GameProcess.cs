@@ -55,7 +55,7 @@ public class GameProcess
     {
         int n = Count();
         Send("show");
-        for (int last = -1; Count() == n || Count() != last;) { last = Count(); Thread.Sleep(300); }
+        for (int last = -1; Count() == n || Count() != last;) { last = Count(); Thread.Sleep(150); }
         lock (lines) return lines.Skip(n).ToList();
     }
 
