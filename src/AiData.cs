@@ -28,7 +28,7 @@ public class AiData
     }
 
     /// <summary>
-    /// 新的一局
+    /// 新的一局 本局的状态都在PlayerData里 这里没有要重置的
     /// </summary>
     public void Init()
     {

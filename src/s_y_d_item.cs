@@ -41,7 +41,7 @@ public class s_y_d_item : MonoBehaviour
     public void SetText(string content, EmDiaoType type) {
         text.text = content;
 
-        // None and Max mean no tone. Any other tone hides the text and shows sprite (int)type-1,
+        // NoNe and Max mean no tone. Any other tone hides the text and shows sprite (int)type-1,
         // so diaoList holds the tones in enum order starting at index 0.
         if (diao != null && (type != EmDiaoType.EmDiaoType_NoNe && type != EmDiaoType.EmDiaoType_Max))
         {

@@ -17,7 +17,7 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
     }
 
-    public enum KeyCode { None, Space, Escape, Home, Return }
+    public enum KeyCode { None, Space, Escape, Home }
 
     /// <summary>What the host set for the current frame.</summary>
     public static class Input
@@ -34,7 +34,6 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) => button == 0 && mouseHeld && !lastHeld;
         public static bool GetMouseButtonUp(int button) => button == 0 && !mouseHeld && lastHeld;
         internal static void EndFrame() { keys.Clear(); lastHeld = mouseHeld; }
-        internal static void Clear() { keys.Clear(); mouseHeld = lastHeld = false; }
     }
 
     public static class Screen
@@ -145,15 +144,14 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>No sound here: a source keeps its clip and volume and whether it plays.</summary>
+    /// <summary>No sound here: a source keeps its clip and volume; playing makes no sound.</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public float volume = 1;
         public bool loop;
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
+        public void Play() { }
+        public void Stop() { }
     }
 
     /// <summary>The Android device: there is none here, so each call is logged.</summary>

@@ -161,7 +161,7 @@ namespace UnityEngine
         }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentField;
         internal readonly List<Transform> children = new List<Transform>();
@@ -219,8 +219,6 @@ namespace UnityEngine
             }
             return t;
         }
-
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
     }
 
     public class RectTransform : Transform
@@ -243,7 +241,6 @@ namespace UnityEngine
                     Engine.Send(b, value ? "OnEnable" : "OnDisable");
             }
         }
-        public bool isActiveAndEnabled => enabledField && gameObject.activeInHierarchy;
     }
 
     public class Coroutine
@@ -310,15 +307,6 @@ namespace UnityEngine
             building = true;
             try { sceneBuilder(name); } finally { building = false; }
             foreach (var go in roots.ToList()) Wake(go);
-        }
-
-        /// <summary>Leaves every object behind: a new start of the game in the same process.</summary>
-        public static void Reset()
-        {
-            foreach (var go in roots.ToList()) DestroyNow(go);
-            roots.Clear(); behaviours.Clear(); destroyQueue.Clear();
-            Time.time = 0; frameCount = 0; quitRequested = false; pendingScene = null;
-            Input.Clear();
         }
 
         /// <summary>One frame: pointer events, Start and Update, invokes, coroutines, tweens, destroys, scene load.</summary>

@@ -13,10 +13,7 @@ namespace UnityEngine.EventSystems
         protected virtual void Awake() { }
     }
 
-    public class PointerEventData
-    {
-        public Vector2 position;
-    }
+    public class PointerEventData { }
 
     public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
     public interface IPointerEnterHandler { void OnPointerEnter(PointerEventData eventData); }
@@ -29,7 +26,7 @@ namespace UnityEngine.EventSystems
         internal static void Dispatch()
         {
             GameObject target = Raycast(Input.mousePosition);
-            var data = new PointerEventData { position = Input.mousePosition };
+            var data = new PointerEventData();
             if (target != hover)
             {
                 hover = target;
