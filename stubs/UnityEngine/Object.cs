@@ -39,13 +39,8 @@ namespace UnityEngine
             GameObject src = original as GameObject ?? (original as Component).gameObject;
             var map = new Dictionary<object, object>();
             GameObject clone = CloneTree(src, null, map);
-            foreach (var pair in map.ToList())
-                if (pair.Key is Component c && !(c is Transform))
-                    map[c] = ((Component)pair.Value).CloneFor((GameObject)map[c.gameObject]);
-            foreach (var pair in map)
-                if (pair.Value is Component c && !(c is Transform)) Remap(c, map);
-            foreach (var pair in map)
-                if (pair.Value is GameObject g) g.components.AddRange(((GameObject)pair.Key).components.Skip(1).Select(c => (Component)map[c]));
+            foreach (var value in map.Values)
+                if (value is Component c && !(c is Transform)) Remap(c, map);
             foreach (var b in clone.GetComponentsInChildren<MonoBehaviour>(true)) Engine.behaviours.Add(b);
             clone.name = src.name + "(Clone)";
             Engine.Wake(clone);
@@ -62,8 +57,8 @@ namespace UnityEngine
             go.transform.rotation = src.transform.rotation;
             ((RectTransform)go.transform).sizeDelta = ((RectTransform)src.transform).sizeDelta;
             if (parent != null) { go.transform.parentField = parent; parent.children.Add(go.transform); Engine.roots.Remove(go); }
+            foreach (var c in src.components.Skip(1)) go.components.Add((Component)(map[c] = c.CloneFor(go)));
             foreach (var child in src.transform.children) CloneTree(child.gameObject, go.transform, map);
-            foreach (var c in src.components.Skip(1)) map[c] = c;
             return go;
         }
 
