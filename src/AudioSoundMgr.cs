@@ -14,23 +14,19 @@ public class AudioSoundMgr : Single<AudioSoundMgr>
     public float CurMusicValue
     {
         get { return musicValue; }
-        set
-        {
-            musicValue = value;
-            foreach (var item in musicList)
-                if (item) item.SetVolume(value);
-        }
+        set { musicValue = value; SetVolume(musicList, value); }
     }
 
     public float CurSoundvalue
     {
         get { return soundValue; }
-        set
-        {
-            soundValue = value;
-            foreach (var item in soundList)
-                if (item) item.SetVolume(value);
-        }
+        set { soundValue = value; SetVolume(soundList, value); }
+    }
+
+    static void SetVolume(List<MusicSoundPlay> list, float value)
+    {
+        foreach (var item in list)
+            if (item) item.SetVolume(value);
     }
 
     /// <summary>
@@ -56,7 +52,6 @@ public class AudioSoundMgr : Single<AudioSoundMgr>
         MusicSoundPlay play = go.GetComponent<MusicSoundPlay>();
         if (play == null)
             play = go.AddComponent<MusicSoundPlay>();
-        play.type = type;
         if (type == EmAudioType.EmAudioType_Music)
         {
             musicList.Add(play);

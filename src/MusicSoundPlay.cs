@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class MusicSoundPlay : MonoBehaviour
 {
-    public EmAudioType type;
     AudioSource source;
 
     AudioSource Source()
