@@ -286,7 +286,7 @@ namespace UnityEngine
         internal static readonly List<Object> destroyQueue = new List<Object>();
         internal static int frameCount;
         /// <summary>While true (the host building a scene), nothing wakes; Activate wakes the scene.</summary>
-        public static bool building;
+        internal static bool building;
         /// <summary>Set when the game asks to end (Application.Quit, the SDK's exitGame).</summary>
         public static bool quitRequested;
         /// <summary>Builds the named scene's objects: the host's part.</summary>
@@ -405,7 +405,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a message by name (private ones too) on one behaviour.</summary>
-        public static void Send(MonoBehaviour b, string message)
+        internal static void Send(MonoBehaviour b, string message)
         {
             var key = (b.GetType(), message);
             if (!methods.TryGetValue(key, out MethodInfo m))
