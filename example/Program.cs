@@ -68,6 +68,7 @@ public static class Program
             || x.Name == method && arg == null && x.GetParameters().All(p => p.IsOptional));
         object[] args = m.GetParameters().Select(p => p.DefaultValue).ToArray();
         if (arg != null) args[0] = int.TryParse(arg, out int i) ? i : arg;
+        if (arg != null && m.GetParameters()[0].IsDefined(typeof(ParamArrayAttribute))) args[0] = new[] { args[0] };
         m.Invoke(c, args);
     }
 

@@ -103,7 +103,9 @@ public static class Scenes
 
         var main = Ui<MainUI>("MainUI", canvas);
         main.roleUI.siKaoPrefabList.Add(QiPao(prefabs));
-        Ui<SetUI>("SetUI", canvas, false);
+        var set = Ui<SetUI>("SetUI", canvas, false);
+        set.music.onValueChanged.AddListener(set.OnMusicChange);
+        set.sound.onValueChanged.AddListener(set.OnSoundChange);
         Ui<InputName>("InputName", canvas, false);
         RewardIcons(Ui<DuanWeiUI>("DuanWeiUI", canvas, false));
         Ui<ShopUI>("ShopUI", canvas, false, s => s.shopItemPrefab = ShopItem(prefabs));

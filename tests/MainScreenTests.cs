@@ -24,7 +24,7 @@ public class MainScreenTests
     [Fact]
     public void AVolumeSetsEverySourceOfItsKind()
     {
-        StartedGame.Run("call MainUI OnClickSetBut", "set SetUI music 0.2", "call SetUI OnMusicChange", "set SetUI sound 0.3", "call SetUI OnSoundChange");
+        StartedGame.Run("call MainUI OnClickSetBut", "set SetUI music 0.2", "set SetUI sound 0.3");
         Assert.Equal(0.2f, Main.transform.parent.GetComponent<AudioSource>().volume);
         Assert.All(new[] { Main.beikao, Main.shenxue, Main.shezhi }, b => Assert.Equal(0.3f, b.GetComponent<AudioSource>().volume));
         StartedGame.Run("call SetUI OnClickClose");
@@ -35,7 +35,7 @@ public class MainScreenTests
     {
         var game = new GameProcess().Send("call MainUI OnClickSetBut");
         Assert.Equal("1", game.Value("Canvas/SetUI/music"));
-        game.Send("set SetUI music 0.2", "call SetUI OnMusicChange", "set SetUI sound 0.3", "call SetUI OnSoundChange", "call SetUI OnClickClose");
+        game.Send("set SetUI music 0.2", "set SetUI sound 0.3", "call SetUI OnClickClose");
         game.Quit();
         Assert.Contains("\"music_value\":0.2", game.Saved);
         string next = GameProcess.Run(game.prefs, "call MainUI OnClickSetBut", "show");
@@ -110,7 +110,7 @@ public class MainScreenTests
     public void EscapeEndsTheGameAndSaves()
     {
         string prefs = GameProcess.NewPrefs();
-        Assert.Equal("", GameProcess.Run(prefs, "call MainUI OnClickSetBut", "set SetUI music 0.4", "call SetUI OnMusicChange", "key Escape", "show"));
+        Assert.Equal("", GameProcess.Run(prefs, "call MainUI OnClickSetBut", "set SetUI music 0.4", "key Escape", "show"));
         Assert.Contains("\"music_value\":0.4", System.IO.File.ReadAllText(prefs));
     }
 }

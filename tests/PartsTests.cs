@@ -26,11 +26,11 @@ public class PartsTests
     [Fact]
     public void ThePlatformBridgeSendsTheAdTypeAndHandsResultsOn()
     {
+        Assert.Contains("UnityCallAndroid(BANNER)", Log(() => StartedGame.Run("call PlatformControl SDKCallBack 999")));
+        Assert.Contains("UnityCallAndroid(REWARD)", Log(() => StartedGame.Run("call PlatformControl SDKCallBack -3")));
+        Assert.Contains("UnityCallAndroid(INTER)", Log(() => StartedGame.Run("call PlatformControl SDKCallBack 5")));
+        Assert.Equal("", Log(() => StartedGame.Run("call PlatformControl SDKCallBack 0")));
         var bridge = new GameObject("bridge").AddComponent<PlatformControl>();
-        Assert.Contains("UnityCallAndroid(BANNER)", Log(() => bridge.SDKCallBack(999)));
-        Assert.Contains("UnityCallAndroid(REWARD)", Log(() => bridge.SDKCallBack(-3)));
-        Assert.Contains("UnityCallAndroid(INTER)", Log(() => bridge.SDKCallBack(5)));
-        Assert.Equal("", Log(() => bridge.SDKCallBack(0)));
         var results = new List<bool>();
         bridge.sdkCallBack = results.Add;
         bridge.AndroidCallUnity("1");

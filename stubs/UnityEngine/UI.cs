@@ -102,7 +102,8 @@ namespace UnityEngine.UI
     public class Slider : UIBehaviour
     {
         float v;
-        public float value { get => v; set => v = Math.Clamp(value, 0, 1); }
+        public Events.UnityEvent onValueChanged = new Events.UnityEvent();
+        public float value { get => v; set { float n = Math.Clamp(value, 0, 1); if (n == v) return; v = n; onValueChanged.Invoke(); } }
     }
 
     public class InputField : UIBehaviour
