@@ -36,8 +36,8 @@ public static class Scenes
         return go;
     }
 
-    /// <summary>Adds a component and fills its empty public fields with new child objects.</summary>
-    /// <summary>Set before filling: what the scene wires by hand; curLine stays unset as in the scene.</summary>
+    /// <summary>Adds a component, sets by <paramref name="wire"/> what the scene wires by hand, and fills its
+    /// other empty public fields with new child objects (curLine stays unset, as in the scene).</summary>
     static T Add<T>(GameObject go, Action<T> wire = null) where T : Component, new()
     {
         var c = go.AddComponent<T>();
@@ -122,16 +122,16 @@ public static class Scenes
         MaskAndTips(canvas);
     }
 
-    /// <summary>A role bubble: a text over an image that fades.</summary>
+    /// <summary>A role bubble: a text over an image that grows in.</summary>
     static GameObject QiPao(Transform parent)
     {
         GameObject go = Go("QiPao", parent);
         GameObject body = Go("body", go.transform);
         var item = Add<QiPaoItem>(body);
         item.delay = 1;
-        var fade = body.AddComponent<DOTweenAnimation>();
-        fade.animationType = DOTweenAnimationType.Scale;
-        fade.endValueV3 = Vector3.one;
+        var grow = body.AddComponent<DOTweenAnimation>();
+        grow.animationType = DOTweenAnimationType.Scale;
+        grow.endValueV3 = Vector3.one;
         return go;
     }
 
@@ -181,11 +181,11 @@ public static class Scenes
         foreach (ItemAnim anim in new[] { shenxue.player_timeAnim, shenxue.AI_timeAnim, shenxue.player_fenshuAnim, shenxue.AI_fenshuAnim })
             anim.gameObject.AddComponent<DOTweenAnimation>().animationType = DOTweenAnimationType.LocalMove;
         var over = Ui<GameOverUI>("GameOverUI", ui, false);
-        foreach (GameObject panel in new[] { over.successObj_beiKao, over.failObj_beikao, over.successObj_shenxue, over.failObj_shenxue }) panel.SetActive(false);
         foreach (var ui2 in over.dwUIList) RewardIcons(ui2);
         foreach (var v in over.vedios) Go("img", v);
         // Each panel holds what its branch of GameOverUI.Refresh fills.
         GameObject[] panels = { over.successObj_beiKao, over.failObj_beikao, over.successObj_shenxue, over.failObj_shenxue };
+        foreach (GameObject panel in panels) panel.SetActive(false);
         for (int i = 0; i < 4; i++) over.vedios[i].parent = panels[i].transform;
         for (int i = 0; i < over.coinLabList.Count; i++)
             over.coinLabList[i].transform.parent = Go("coins", Go("reward", panels[i == 0 ? 0 : i + 1].transform).transform).transform;

@@ -87,7 +87,6 @@ namespace DG.Tweening
         public DOTweenAnimationType animationType;
         public float duration = 1;
         public Vector3 endValueV3;
-        public float endValueFloat;
         public UnityEvent onComplete = new UnityEvent();
         Vector3 origin;
         bool hasOrigin;
@@ -98,13 +97,10 @@ namespace DG.Tweening
             if (tween != null) DOTween.running.Remove(tween);
             if (!hasOrigin || fromHere) { hasOrigin = true; origin = animationType == DOTweenAnimationType.Scale ? transform.localScale : transform.localPosition; }
             Vector3 from = origin;
-            Graphic g = GetComponent<Graphic>();
-            float alpha = g ? g.color.a : 1;
             tween = DOTween.To(this, duration, null, k =>
             {
                 if (animationType == DOTweenAnimationType.LocalMove) transform.localPosition = Vector3.Lerp(from, endValueV3, k);
                 else if (animationType == DOTweenAnimationType.Scale) transform.localScale = Vector3.Lerp(from, endValueV3, k);
-                else if (animationType == DOTweenAnimationType.Fade && g) g.color = new Color(g.color.r, g.color.g, g.color.b, alpha + (endValueFloat - alpha) * k);
             }).OnComplete(() => onComplete.Invoke());
         }
 
@@ -117,5 +113,5 @@ namespace DG.Tweening
 
 namespace DG.Tweening.Core
 {
-    public enum DOTweenAnimationType { None, LocalMove, Scale, Fade }
+    public enum DOTweenAnimationType { None, LocalMove, Scale }
 }

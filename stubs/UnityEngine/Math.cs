@@ -86,8 +86,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        /// <summary>The generator; a test may seed it.</summary>
-        public static System.Random generator = new System.Random();
+        static readonly System.Random generator = new System.Random();
         public static int Range(int min, int max) => max <= min ? min : generator.Next(min, max);
         public static float Range(float min, float max) => min + (float)generator.NextDouble() * (max - min);
     }

@@ -195,7 +195,6 @@ namespace UnityEngine
             }
         }
 
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public void SetSiblingIndex(int index)
         {
@@ -285,7 +284,7 @@ namespace UnityEngine
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<Object> destroyQueue = new List<Object>();
         internal static int frameCount;
-        /// <summary>While true (the host building a scene), nothing wakes; Activate wakes the scene.</summary>
+        /// <summary>While true (the host building a scene), nothing wakes; LoadScene wakes the scene after.</summary>
         internal static bool building;
         /// <summary>Set when the game asks to end (Application.Quit, the SDK's exitGame).</summary>
         public static bool quitRequested;

@@ -87,7 +87,7 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
+        public enum Type { Simple, Tiled }
         public Sprite sprite;
         public Type type;
         public float fillAmount = 1;
