@@ -19,7 +19,7 @@ public static class Scenes
         ["ci_list_1"] = 2, ["ci_list_2"] = 3, ["ci_list_3"] = 4, ["player_tiList"] = 5, ["AI_tiList"] = 5,
         ["player_xianshi_sydList"] = 3, ["player_tishi_sydList"] = 3, ["AI_xianshi_sydList"] = 3, ["xianshi_sydList"] = 3,
         ["ai_duicuoList"] = 2, ["player_duicuoList"] = 2, ["ti_spriteList"] = 3, ["diaoList"] = 4, ["spr_list"] = 3,
-        ["coinLabList"] = 3, ["miaoshu_suc"] = 2, ["miaoshu_fail"] = 1, ["back"] = 2, ["next"] = 1, ["reStart"] = 2,
+        ["coinLabList"] = 3, ["miaoshu_suc"] = 2, ["miaoshu_fail"] = 2, ["back"] = 2, ["next"] = 1, ["reStart"] = 2,
         ["dwUIList"] = 2, ["quanbudaanList"] = 5, ["vedios"] = 4, ["parentNodes"] = 3, ["duanwei_reward_iconList"] = 2,
     };
 
@@ -192,6 +192,7 @@ public static class Scenes
         over.miaoshu_suc[0].transform.parent = panels[0].transform;
         over.miaoshu_suc[1].transform.parent = panels[2].transform;
         over.miaoshu_fail[0].transform.parent = panels[1].transform;
+        over.miaoshu_fail[1].transform.parent = panels[3].transform;
         over.dwUIList[0].transform.parent = panels[2].transform;
         over.dwUIList[1].transform.parent = panels[3].transform;
         for (int i = 0; i < 2; i++)

@@ -54,11 +54,9 @@ public class DuanWeiUI : MonoBehaviour, UIBase
 		
 		curDuanWei_Icon.sprite = Resources.Load<Sprite> (data.iconPath);
 		curDuanWei_Txt.text = data.name;
-		// The top rank has no next rank, so the bar is hidden and the early return also leaves the
-		// reward icons as they were.
+		// The top rank has no next rank, so the bar is hidden; its rewards are shown below.
 		if (PlayerMgr.player_Self.duanWeiType == EmDuanWeiType.EmDuanWeiType_BoShiShen_4) {
 			this.duanwei_slider.gameObject.SetActive (false);
-			return;
 		} else {
 			DuanWeiData nextData = GameMgr.instance.GetDuanWeiData (PlayerMgr.player_Self.duanWeiType + 1);
 			if (nextData == null)
@@ -106,15 +104,13 @@ public class DuanWeiUI : MonoBehaviour, UIBase
 
 	IEnumerator  Refresh_OnShenLi(float f1, float f2)
 	{
-		if (f1 - f2 == 0)
-			yield break;
-		
 		float speed = 50f;
 		float f = f1;
 
 		float sign = Mathf.Sign (f2 - f1);
 
-		while (true) {
+		// Equal values (a rise to the top rank, a fall to the lowest) skip the bar and only finish.
+		while (f1 != f2) {
 			yield return null;
 			// Each frame adds 1/50 of the whole distance, so the bar takes about 50 frames
 			// whatever the distance. For example, going from 0.2 to 0.3 moves 0.002 per frame.
@@ -232,7 +228,8 @@ public class DuanWeiUI : MonoBehaviour, UIBase
 				f2 = (nextData.duanweiLevelUpCount - 1) / (nextData.duanweiLevelUpCount * 1f);
 			}
 		}else{
-			nextData = GameMgr.instance.GetDuanWeiData (PlayerMgr.player_Self.duanWeiType+1);
+			// The top rank has no next rank, so it is shown as its own next, as on the rise to it.
+			nextData = GameMgr.instance.GetDuanWeiData (PlayerMgr.player_Self.duanWeiType+1) ?? GameMgr.instance.GetDuanWeiData (PlayerMgr.player_Self.duanWeiType);
 			data = GameMgr.instance.GetDuanWeiData (PlayerMgr.player_Self.duanWeiType);
 			// A win means the count was one lower before the match, and a loss means it was one
 			// higher. For example, with 3 of 10, a win goes 0.2 to 0.3 and a loss goes 0.4 to 0.3.

@@ -212,9 +212,6 @@ public class GameMgr : MonoBehaviour
             for (int i = 0; i < jsonItemArrayData.Count; i++)
             {
                 DuoYingZiData duoYingZiData = null;
-                // This first construction runs outside the try, so a bad row throws here and stops
-                // all loading before the catch can log it.
-                duoYingZiData = new DuoYingZiData(jsonItemArrayData[i] as Dictionary<string, object>);
                 try
                 {
                     duoYingZiData = new DuoYingZiData(jsonItemArrayData[i] as Dictionary<string, object>);
@@ -514,7 +511,7 @@ public class GameMgr : MonoBehaviour
         {
             ZiMuData tempZiMuData = new ZiMuData();
             tempZiMuData.type = EmZiMuType.EmType_Diao;
-            tempZiMuData.diaoType = EmDiaoType.EmDiaoType_NoNe;
+            tempZiMuData.diaoType = (EmDiaoType)i;
             for (int j = 0; j < 5; j++)
             {
                 // Tone values are taken to run 0..4, with NoNe as 0.
@@ -692,19 +689,19 @@ public class GameMgr : MonoBehaviour
     /// <returns></returns>
     public bool IsShowDoubleCoin()
     {
-        // Days are tracked only by day of week, 0 = Sunday .. 6 = Saturday, in UTC.
+        // Days are counted from 1 January of year 1, in UTC, so each new day has a larger number.
         DateTime dateTime = DateTime.UtcNow;
+        int today = (int)(dateTime.Ticks / TimeSpan.TicksPerDay);
         int lastlyTime = Single<DataMgr>.Instance.GetCacheData_Int("GetCoinsEveryDay_Time", -1);
         if (lastlyTime == -1)
         {
-            Single<DataMgr>.Instance.SaveCacheData_Int("GetCoinsEveryDay_Time", (int)dateTime.DayOfWeek);
+            Single<DataMgr>.Instance.SaveCacheData_Int("GetCoinsEveryDay_Time", today);
             Single<DataMgr>.Instance.SaveCacheData_Int("GetCoined", -1);
         }
-        // A new day is found only when the weekday number grows. Going from Saturday (6) to Sunday
-        // (0) does not reset the offer until a later weekday passes the stored value.
-        if (lastlyTime < (int)dateTime.DayOfWeek)
+        // A new day is found when the day number grows.
+        if (lastlyTime < today)
         {
-            Single<DataMgr>.Instance.SaveCacheData_Int("GetCoinsEveryDay_Time", (int)dateTime.DayOfWeek);
+            Single<DataMgr>.Instance.SaveCacheData_Int("GetCoinsEveryDay_Time", today);
             Single<DataMgr>.Instance.SaveCacheData_Int("GetCoined", -1);
         }
         // GetCoined left at -1 means the offer for today has not been taken yet.

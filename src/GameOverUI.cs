@@ -40,6 +40,8 @@ public class GameOverUI : MonoBehaviour,UIBase {
 
     //获取金币的数量
     private int rangeCoins;
+    //双倍是否已领取
+    private bool isDoubled;
     //玩家当前游戏状态
     private EmPlayerGameStateType playerState;
 
@@ -177,6 +179,10 @@ public class GameOverUI : MonoBehaviour,UIBase {
     void DoubleCoinCallBack() {
         // The ad callback pays rangeCoins a second time, since Refresh already paid it once, and
         // the label then shows the doubled total; for example 50 coins paid becomes 100 shown.
+        // Only the first of the native ad and the video pays.
+        if (isDoubled)
+            return;
+        isDoubled = true;
         PlayCoinAnim();
         foreach (var item in doubBut)
         {
@@ -228,6 +234,8 @@ public class GameOverUI : MonoBehaviour,UIBase {
     public void Open()
     {
         gameObject.SetActive(true);
+        // Each result's reward can be doubled once.
+        isDoubled = false;
         Refresh();
         // Refresh runs before the save, so the coins it pays and the isFinished flag it sets are
         // stored by this save.
@@ -381,12 +389,11 @@ public class GameOverUI : MonoBehaviour,UIBase {
                 PlayerMgr.Instance.AddPlayerCoin(rangeCoins);
 
                 //设置提示 当前操作区提示
-                miaoshu_fail[0].text = Single<DataMgr>.Instance.GetOne_Tishi_fail();
+                miaoshu_fail[1].text = Single<DataMgr>.Instance.GetOne_Tishi_fail();
 
                 SoundMgr.Instance.PlaySound(ClipName.ClipNmae_Defeat);
 
-                // The loss branch also uses the first description label, miaoshu_fail[0], and the
-                // second rank widget.
+                // The loss branch uses the second rank widget.
                 curdwUI = dwUIList[1];
                 curdwUI.OnShenLi();
 
@@ -397,6 +404,9 @@ public class GameOverUI : MonoBehaviour,UIBase {
     }
 
     void PlayCoinAnim() {
+        // Nothing was paid (a lost level, a replay), so there is no coin node to animate.
+        if (activeCoinNode == null)
+            return;
         // Grows the coin node to 1.5x over 0.5 s, then returns it to normal size over 0.5 s after
         // a 0.2 s pause.
         activeCoinNode.DOScale(Vector3.one * 1.5f, 0.5f).OnComplete(()=> {

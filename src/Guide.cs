@@ -164,10 +164,15 @@ public class Guide : MonoBehaviour
             }
         }
         // The hand is shown only when exactly three balloons match, one each for initial, final
-        // and tone. Any other count leaves the mask open with no hand.
+        // and tone. Any other count empties the list, so clicks are ignored, and leaves the mask
+        // open with no hand.
         if (isFound == 3)
         {
             ShowHand();
+        }
+        else
+        {
+            targetQiQiuList.Clear();
         }
     }
 

@@ -43,7 +43,6 @@ public class QiQiu : MonoBehaviour,IPointerEnterHandler,IPointerDownHandler{
         if (type != EmZiMuType.EmType_Diao) return;
         lable.gameObject.SetActive(data.diaoType == EmDiaoType.EmDiaoType_NoNe);
         img.gameObject.SetActive(!lable.gameObject.activeSelf);
-        img.SetNativeSize();
         // diaoList needs at least four sprites in tone order. Any other value keeps the current
         // sprite.
         switch(data.diaoType)
@@ -61,6 +60,8 @@ public class QiQiu : MonoBehaviour,IPointerEnterHandler,IPointerDownHandler{
                 img.sprite = diaoList[3];
                 break;
         }
+        // Sized after the sprite is set, so it fits the new tone mark.
+        img.SetNativeSize();
     }
     public void OnPointerEnter(PointerEventData eventData) {
 

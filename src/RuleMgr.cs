@@ -45,7 +45,8 @@ public class RuleMgr : MonoBehaviour
     {
         // Clears any partial selection first, so the list holds only the balloons picked below.
         ReSetData();
-        PlayerMgr.player_Self.playerGameStateType = EmPlayerGameStateType.EmPlayerGameStateType_Success;
+        // No result is pending until the pick is judged, so CheckEnd does not act on it first.
+        PlayerMgr.player_Self.playerGameStateType = EmPlayerGameStateType.EmPlayerGameStateType_Max;
         // These two flags make the next Update treat the pick as a finished answer, the same as
         // after a mouse release.
         emPanDuan = EmPanDuan.EmPanDuan_TwoLine;

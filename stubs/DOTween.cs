@@ -78,7 +78,7 @@ namespace DG.Tweening
             return DOTween.To(g, duration, () => from = g.color.a, k => g.color = new Color(g.color.r, g.color.g, g.color.b, from + (end - from) * k));
         }
 
-        public static void DOKill(this Transform t) => DOTween.Kill(t);
+        public static void DOKill(this Component t) => DOTween.Kill(t);
     }
 
     /// <summary>The tween component set up in the editor: one tween of its kind, restarted by the code.</summary>

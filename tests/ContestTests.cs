@@ -8,6 +8,7 @@ using Xunit;
 public class ContestTests
 {
     const string Ui = "FightUIRoot/shenxue_bg/ShenXueUI/";
+    const string Lost = "FightUIRoot/GameOverUI/failObj_shenxue/dwUIList1/";
     static readonly string[] Marks = { "轻声", "ˉ", "ˊ", "ˇ", "ˋ" };
 
     static GameProcess Contest(string saved)
@@ -69,7 +70,7 @@ public class ContestTests
     }
 
     [Fact]
-    public void UnansweredQuestionsLoseAndALossAtZeroDropsTheRank()
+    public void UnansweredQuestionsLoseALossAtZeroDropsTheRankAndTheTopRankHolds()
     {
         var game = Contest(",\"player_duanwei\":2,\"player_duanwei_da\":1001").Send("wait 10.1");
         Assert.Equal("0", game.Value(Ui + "player_score"));
@@ -78,9 +79,13 @@ public class ContestTests
         Assert.Contains("\"player_duanwei\":1", game.Saved);
         Assert.Contains("\"player_curDuanWeiLevelUpNum\":2", game.Saved);
         Assert.Contains("\"lianxi_fai\":1", game.Saved);
+        Assert.Equal("2/3", game.Send("wait 4").Value(Lost + "slider_txt"));
         game.Send("call GameOverUI OnClickBack", "wait 0.1");
         Assert.Equal("学前班", game.Value("Canvas/MainUI/duanweiText"));
         game.Quit();
+        game = Contest(",\"player_duanwei\":21,\"player_duanwei_da\":1003,\"player_curDuanWeiLevelUpNum\":2").Send("wait 62");
+        Assert.Equal(new[] { "博士生五段", "2/5" }, new[] { "nextDuanWei_Txt", "slider_txt" }.Select(f => game.Value(Lost + f)));
+        Assert.DoesNotContain("Exception", game.Quit());
     }
 
     [Fact]

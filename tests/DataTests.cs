@@ -1,5 +1,9 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
+using UnityEngine;
 using Xunit;
 
 [Collection("started game")]
@@ -23,9 +27,24 @@ public class DataTests
         Assert.Equal(new[] { 1, 2, 3, 4 }, icons.Select(i => i.id));
         Assert.Equal("和", Mgr.GetZiBaseInfoById(1).zi);
         Assert.Equal(new[] { "g", "k", "f" }, Mgr.GetZiMuDataByZiMu(EmZiMuType.EmType_Shen, "h").hunxiaoList);
+        Assert.Equal(new[] { 0, 1, 2, 3, 4 }, Mgr.zimuDic[EmZiMuType.EmType_Diao].Select(z => (int)z.diaoType));
+        Assert.All(Mgr.zimuDic[EmZiMuType.EmType_Diao], z => Assert.Equal(4, z.hunxiaoDiaoList.Distinct().Count(d => d != z.diaoType)));
         Assert.Equal(10, Mgr.playerNameDic.Count);
         Assert.True(Mgr.IsMingGanCi("大笨蛋"));
         Assert.False(Mgr.IsMingGanCi("小书童"));
+    }
+
+    [Fact]
+    public void AQuestionRowWithAMissingFieldIsSkippedAndTheRestLoad()
+    {
+        string root = Resources.root, dir = Path.Combine(Path.GetTempPath(), "res-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(dir, "Json"));
+        File.WriteAllText(Path.Combine(dir, "Json/Question.json"), File.ReadAllText(Path.Combine(root, "Json/Question.json")).Replace("[", "[{\"id\": 99},"));
+        var mgr = new GameMgr();
+        Resources.root = dir;
+        try { typeof(GameMgr).GetMethod("LoadDuoYinZiJson", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(mgr, null); }
+        finally { Resources.root = root; }
+        Assert.Equal(Mgr.duoYingZiDic_key_id.Keys, mgr.duoYingZiDic_key_id.Keys);
     }
 
     [Fact]

@@ -84,7 +84,7 @@ public class LevelTests
         shown = game.Show();
         Assert.Contains(shown, l => l.Contains("GuanQiaSelectUI"));
         string coins = game.Value("Canvas/MainUI/coinTxt");
-        Assert.Equal("150", coins);
+        Assert.Equal("100", coins);
         game.Send("call LevelItemUI:1 OnClickLevelBut", "wait 0.5");
         foreach (string drag in Level1) game.Send(drag, "wait 1.2");
         shown = game.Send("wait 2").Show();
@@ -96,6 +96,6 @@ public class LevelTests
         Assert.Contains(game.Show(), l => l.StartsWith("FightUIRoot/GameOverUI/failObj_beikao/miaoshu_fail0: "));
         game.Send("call GameOverUI OnClickNextLevel", "wait 0.5");
         Assert.Equal("第2关", game.Value("FightUIRoot/BeiKaoUI/levelTxt"));
-        game.Quit();
+        Assert.DoesNotContain("Exception", game.Quit());
     }
 }

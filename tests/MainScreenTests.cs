@@ -19,6 +19,10 @@ public class MainScreenTests
         Assert.False(Main.doubleCoinBut.activeSelf);
         Main.Refresh();
         Assert.False(Main.doubleCoinBut.activeSelf);
+        // Taken on a day since past (6: a Saturday, as older saves held it), it is offered again.
+        PlayerPrefs.SetInt("GetCoinsEveryDay_Time", 6);
+        Main.Refresh();
+        Assert.True(Main.doubleCoinBut.activeSelf);
     }
 
     [Fact]
