@@ -228,9 +228,9 @@ public class DuanWeiUI : MonoBehaviour, UIBase
 				f2 = (nextData.duanweiLevelUpCount - 1) / (nextData.duanweiLevelUpCount * 1f);
 			}
 		}else{
-			// The top rank has no next rank, so it is shown as its own next, as on the rise to it.
-			nextData = GameMgr.instance.GetDuanWeiData (PlayerMgr.player_Self.duanWeiType+1) ?? GameMgr.instance.GetDuanWeiData (PlayerMgr.player_Self.duanWeiType);
 			data = GameMgr.instance.GetDuanWeiData (PlayerMgr.player_Self.duanWeiType);
+			// The top rank has no next rank, so it is shown as its own next, as on the rise to it.
+			nextData = GameMgr.instance.GetDuanWeiData (PlayerMgr.player_Self.duanWeiType+1) ?? data;
 			// A win means the count was one lower before the match, and a loss means it was one
 			// higher. For example, with 3 of 10, a win goes 0.2 to 0.3 and a loss goes 0.4 to 0.3.
 			if (PlayerMgr.player_Self.IsShenLi (PlayerMgr.Instance.AI_Data.score)) {
