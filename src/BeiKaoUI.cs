@@ -92,7 +92,7 @@ public class BeiKaoUI : MonoBehaviour, UIBase
     public void ClearXianShi_Delay(Action callBack)
     {
         clearCallBack = callBack;
-        Invoke("ClearXianShi", DataMgr.curShenXueTiFail2NewStartDetay);
+        Invoke("ClearXianShi", DataMgr.curShenXueTiFail2NewStartDelay);
     }
 
     void ClearXianShi()

@@ -18,8 +18,8 @@ public class DataMgr : Single<DataMgr>
     /// <summary>
     /// 书写下一题的延迟 秒
     /// </summary>
-    public static float curShenXueNextTiDetal = 2f;
-    public static float curShenXueTiFail2NewStartDetay = 1f;
+    public static float curShenXueNextTiDelay = 2f;
+    public static float curShenXueTiFail2NewStartDelay = 1f;
     public static int LEVEL_COUNT;
     /// <summary>
     /// 书写模式开放需要的背考关卡

@@ -134,7 +134,7 @@ public class DuanWeiUI : MonoBehaviour, UIBase
 
 		// A rank change plays the icon pulse instead. That path refreshes and fires the callback
 		// through Delay2.
-		if (PlayerMgr.Instance.IsLlevelUpDuanWei != 0) {
+		if (PlayerMgr.Instance.IsLevelUpDuanWei != 0) {
 			PlayAnim ();
 		}
 		else{
@@ -146,7 +146,7 @@ public class DuanWeiUI : MonoBehaviour, UIBase
 			}
 		}
 		// Reset the flag so the next match starts out as a same-rank result.
-		PlayerMgr.Instance.IsLlevelUpDuanWei = 0;
+		PlayerMgr.Instance.IsLevelUpDuanWei = 0;
 
 	}
 
@@ -196,7 +196,7 @@ public class DuanWeiUI : MonoBehaviour, UIBase
 	{
 		f1 = 0f; f2 = 0f;
 		DuanWeiData data = null; 	DuanWeiData nextData = null;
-		if (PlayerMgr.Instance.IsLlevelUpDuanWei == 1) {
+		if (PlayerMgr.Instance.IsLevelUpDuanWei == 1) {
 			// Promotion: the previous rank is shown as current and the new rank as next.
 			data = GameMgr.instance.GetDuanWeiData (PlayerMgr.player_Self.duanWeiType-1);//升级前的
 			nextData = GameMgr.instance.GetDuanWeiData (PlayerMgr.player_Self.duanWeiType);//升级后的
@@ -212,7 +212,7 @@ public class DuanWeiUI : MonoBehaviour, UIBase
 				f2 = 1f / (nextData.duanweiLevelUpCount * 1f);
 			}
 
-		} else if(PlayerMgr.Instance.IsLlevelUpDuanWei == -1) {
+		} else if(PlayerMgr.Instance.IsLevelUpDuanWei == -1) {
 			data = GameMgr.instance.GetDuanWeiData (PlayerMgr.player_Self.duanWeiType+1);
 			nextData = GameMgr.instance.GetDuanWeiData (PlayerMgr.player_Self.duanWeiType);
 			// Demotion can't go below the lowest rank, so the bar stays at 0.

@@ -102,7 +102,7 @@ public class DuoYingZiData
     /// <summary>
     /// 剩余时间得分 每秒10分
     /// </summary>
-    public int GetSocre(float leftTime)
+    public int GetScore(float leftTime)
     {
         return (int)Mathf.Ceil(leftTime) * 10;
     }

@@ -124,7 +124,7 @@ public class FightSceneMgr : MonoBehaviour
     {
         // The next question loads after the configured delay and is invoked by name, so renaming
         // ShenXueNext would silently break this.
-        Invoke("ShenXueNext", DataMgr.curShenXueNextTiDetal);
+        Invoke("ShenXueNext", DataMgr.curShenXueNextTiDelay);
     }
     /// <summary>
     /// 开始下一题

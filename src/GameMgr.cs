@@ -61,7 +61,7 @@ public class GameMgr : MonoBehaviour
     //名称列表
     public Dictionary<int, PlayerNameData> playerNameDic = new Dictionary<int, PlayerNameData>();
     //敏感词列表
-    private List<string> sens_worldList = new List<string>();
+    private List<string> sens_wordList = new List<string>();
     /// <summary>
     /// 单例对象
     /// </summary>
@@ -152,7 +152,7 @@ public class GameMgr : MonoBehaviour
         LoadAIJson();
         LoadPoolJson();
         LoadPlayerNameTxt();
-        LoadSensWorldTxt();
+        LoadSensWordTxt();
 
         if (DebugConfig.OpenDebug)
         {
@@ -315,7 +315,7 @@ public class GameMgr : MonoBehaviour
     /// <summary>
     /// 加载游戏配置文件
     /// </summary>
-    public bool LoadSensWorldTxt()
+    public bool LoadSensWordTxt()
     {
         TextAsset textAsset = Resources.Load<TextAsset>("Txt/sensitive_word");
         Debug.Log(textAsset.text);
@@ -333,7 +333,7 @@ public class GameMgr : MonoBehaviour
                 continue;
             }
             // Each entry is later used as a regex pattern, not a plain substring.
-            sens_worldList.Add(tempsArr[i]);
+            sens_wordList.Add(tempsArr[i]);
         }
         return true;
     }
@@ -732,7 +732,7 @@ public class GameMgr : MonoBehaviour
 
     public bool IsMingGanCi(String text)
     {
-        foreach (string item in sens_worldList)
+        foreach (string item in sens_wordList)
         {
             // Every banned-word line is treated as a regex. A line with regex metacharacters
             // changes what matches or throws on an invalid pattern.

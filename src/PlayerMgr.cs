@@ -25,7 +25,7 @@ public class PlayerMgr {
     //应战的AI
     public AI curAi;
     //是否进行了段位升级
-    public int IsLlevelUpDuanWei = 0;
+    public int IsLevelUpDuanWei = 0;
     //连续成功数
     public int lianxuSuccessCount = 0;
     //连续失败数
@@ -33,7 +33,7 @@ public class PlayerMgr {
     /// <summary>
     /// A result clears the opposite streak, so at most one of the two counters is above zero.
     /// </summary>
-    public void UpdateLanXuCount(bool isSuccess)
+    public void UpdateLianXuCount(bool isSuccess)
     {
         if (isSuccess)
         {
@@ -59,7 +59,7 @@ public class PlayerMgr {
     }
 
     //重置连续成败数
-    public void ResetLainXuCount()
+    public void ResetLianXuCount()
     {
         lianxuSuccessCount = 0;
         lianxuFailCount = 0;

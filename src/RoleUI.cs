@@ -25,7 +25,7 @@ public class RoleUI : MonoBehaviour
 	}
 
 	private Queue<Transform> sikaoList  = new Queue<Transform>();
-	private static Vector2 OriageScale = Vector2.one * 0.5f;
+	private static Vector2 OriginalScale = Vector2.one * 0.5f;
 	private void LaunchPaoPao()
 	{
 		DuoYingZiData data = PlayerMgr.player_Self.GetDuoYingZiByRangeHadDaChu ();
@@ -54,7 +54,7 @@ public class RoleUI : MonoBehaviour
 
 		_go.transform.localPosition = Vector3.zero;
 
-		_go.GetChild (0).localScale = OriageScale;
+		_go.GetChild (0).localScale = OriginalScale;
 
 		_go.GetComponentInChildren<Text>().text = data.QiPaoStr ("FFD900FF");
 		var anims = _go.GetComponentsInChildren<DOTweenAnimation> ();

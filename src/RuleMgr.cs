@@ -115,16 +115,16 @@ public class RuleMgr : MonoBehaviour
             canJiSuanDaAn = false;
             emPanDuan = EmPanDuan.EmPanDuan_NoOneLine;
             Single<UIMgr>.Instance.OpenMask();
-            DuoYingZiData tenpData = null;
+            DuoYingZiData tempData = null;
             //成功时，答对显示成功倒数。显示正确答案结束页，持续4秒
-            if (IsTrueDuoYingZi(out tenpData))
+            if (IsTrueDuoYingZi(out tempData))
             {
                 // When AddcurDaChudyz returns false the answer does not count. Only the display is
                 // cleared and the mask lifted.
-                if (PlayerMgr.player_Self.AddcurDaChudyz(tenpData.id))
+                if (PlayerMgr.player_Self.AddcurDaChudyz(tempData.id))
                 {
-                    Single<UIMgr>.Instance.beikaoUI.ShowMiaoShu(tenpData.id);
-                    Single<UIMgr>.Instance.beikaoUI.TrueOrErrorShow_TiShi(tenpData);
+                    Single<UIMgr>.Instance.beikaoUI.ShowMiaoShu(tempData.id);
+                    Single<UIMgr>.Instance.beikaoUI.TrueOrErrorShow_TiShi(tempData);
                     PlayerMgr.player_Self.playerGameStateType = EmPlayerGameStateType.EmPlayerGameStateType_Success;
                     for (int i = 0; i < selectedQiQiuList.Count; i++)
                     {
@@ -344,7 +344,7 @@ public class RuleMgr : MonoBehaviour
                 {
                     FightSceneMgr.gameStateType = EmGameStateType.EmGameStateType_Over;
                     FightSceneMgr.Instance.ShenXueOver();
-                    PlayerMgr.Instance.IsLlevelUpDuanWei= PlayerMgr.player_Self.TryLevelUpDuanWei();
+                    PlayerMgr.Instance.IsLevelUpDuanWei= PlayerMgr.player_Self.TryLevelUpDuanWei();
                     ReSetData();
                     
                     //更新控制冷却
@@ -352,19 +352,19 @@ public class RuleMgr : MonoBehaviour
                     {
                         if (!PlayerMgr.player_Self.IsShenLi(PlayerMgr.Instance.AI_Data.GetScore()))
                         {
-                            PlayerMgr.Instance.ResetLainXuCount();
+                            PlayerMgr.Instance.ResetLianXuCount();
                         }
                     }
                     else if (PlayerMgr.Instance.IsThreeUpFail())
                     {
                         if (PlayerMgr.player_Self.IsShenLi(PlayerMgr.Instance.AI_Data.GetScore()))
                         {
-                            PlayerMgr.Instance.ResetLainXuCount();
+                            PlayerMgr.Instance.ResetLianXuCount();
                         }
                     }
                     else
                     {
-                        PlayerMgr.Instance.UpdateLanXuCount(PlayerMgr.player_Self.IsShenLi(PlayerMgr.Instance.AI_Data.GetScore()));
+                        PlayerMgr.Instance.UpdateLianXuCount(PlayerMgr.player_Self.IsShenLi(PlayerMgr.Instance.AI_Data.GetScore()));
                     }
                 }
                 return true;

@@ -333,7 +333,7 @@ public class ShenXueUI : MonoBehaviour, UIBase {
         callback = callBack;
         // The stored callback runs once when the delayed clear fires and is then dropped; a second
         // call before it fires overwrites it.
-        Invoke("ClearTiShi_Player", DataMgr.curShenXueTiFail2NewStartDetay);
+        Invoke("ClearTiShi_Player", DataMgr.curShenXueTiFail2NewStartDelay);
     }
     //ai汉字不显示
     public void ShowXianShi_content_Ai(bool isTrue = true) {
@@ -357,7 +357,7 @@ public class ShenXueUI : MonoBehaviour, UIBase {
             {
                 return;
             }
-            var huxiaoDyz = d_data.GetHunXiaoDYZ();
+            var hunxiaoDyz = d_data.GetHunXiaoDYZ();
             List<string> list = new List<string>();
             // The computer's first character is always the correct one; for ranks below
             // EmDuanWeiShiJie, the two after it are mixed with characters from a decoy question.
@@ -373,19 +373,19 @@ public class ShenXueUI : MonoBehaviour, UIBase {
                     r = UnityEngine.Random.Range(0, 100);
                     if (r < 50)
                     {
-                        list.Add(huxiaoDyz.zhengqueList[1]);
+                        list.Add(hunxiaoDyz.zhengqueList[1]);
                         list.Add(d_data.zhengqueList[2]); 
                     }
                     else
                     {
                         list.Add(d_data.zhengqueList[1]);
-                        list.Add(huxiaoDyz.zhengqueList[2]); 
+                        list.Add(hunxiaoDyz.zhengqueList[2]); 
                     }
                 }
                 else
                 {
-                    list.Add(huxiaoDyz.zhengqueList[1]);
-                    list.Add(huxiaoDyz.zhengqueList[2]);
+                    list.Add(hunxiaoDyz.zhengqueList[1]);
+                    list.Add(hunxiaoDyz.zhengqueList[2]);
                 }
             }
             else if(PlayerMgr.Instance.AI_Data.duanWeiType >= EmDuanWeiLevel.EmDuanWeiShiJie && PlayerMgr.Instance.AI_Data.duanWeiType <= EmDuanWeiLevel.EmDuanWeiDiWang)
@@ -393,28 +393,28 @@ public class ShenXueUI : MonoBehaviour, UIBase {
                 int r = UnityEngine.Random.Range(0, 100);
                 if (r < 50)
                 {
-                    list.Add(huxiaoDyz.zhengqueList[1]);
+                    list.Add(hunxiaoDyz.zhengqueList[1]);
                     list.Add(d_data.zhengqueList[2]);
                 }
                 else
                 {
                     list.Add(d_data.zhengqueList[1]);
-                    list.Add(huxiaoDyz.zhengqueList[2]);
+                    list.Add(hunxiaoDyz.zhengqueList[2]);
                 }
             }
             else if(PlayerMgr.Instance.AI_Data.duanWeiType > EmDuanWeiLevel.EmDuanWeiDiWang)
             {
                 // Above EmDuanWeiDiWang the decoy always supplies the third character.
                 list.Add(d_data.zhengqueList[1]);
-                list.Add(huxiaoDyz.zhengqueList[2]);
+                list.Add(hunxiaoDyz.zhengqueList[2]);
             }
 
             
 
             for (int i = 0; i < AI_xianshi_sydList.Count; i++)
             {
-                if (huxiaoDyz != null)
-                    AI_xianshi_sydList[i].SetText(list[i], huxiaoDyz.diaoType);
+                if (hunxiaoDyz != null)
+                    AI_xianshi_sydList[i].SetText(list[i], hunxiaoDyz.diaoType);
             }
         }
 
@@ -451,15 +451,15 @@ public class ShenXueUI : MonoBehaviour, UIBase {
             // The shared timer's time left overwrites the value from the per-side timer read just
             // above, and that number sets the score shown and added.
             PlayerMgr.player_Self.LeftTime = tt.leftTime;
-            fenshuAnim.SetData(d_data.GetSocre(PlayerMgr.player_Self.LeftTime));
-            PlayerMgr.player_Self.AddScore(d_data.GetSocre(PlayerMgr.player_Self.LeftTime));
+            fenshuAnim.SetData(d_data.GetScore(PlayerMgr.player_Self.LeftTime));
+            PlayerMgr.player_Self.AddScore(d_data.GetScore(PlayerMgr.player_Self.LeftTime));
         }
         else
         {
             PlayerMgr.Instance.AI_Data.LeftTime = UIMgr.Instance.shenxueUI.AI_timeTotal.leftTime;
             PlayerMgr.Instance.AI_Data.LeftTime = tt.leftTime;
-            fenshuAnim.SetData(d_data.GetSocre(PlayerMgr.Instance.AI_Data.LeftTime));
-            PlayerMgr.Instance.AI_Data.AddScore(d_data.GetSocre(PlayerMgr.Instance.AI_Data.LeftTime));
+            fenshuAnim.SetData(d_data.GetScore(PlayerMgr.Instance.AI_Data.LeftTime));
+            PlayerMgr.Instance.AI_Data.AddScore(d_data.GetScore(PlayerMgr.Instance.AI_Data.LeftTime));
         }
 
         fenshuAnim.Launch();

@@ -46,10 +46,10 @@ public class ShopItemUI : MonoBehaviour
 
 		// A nonzero stageId ties the item to a rank, and obj2 shows that rank's name and icon.
 		if (data.stageId != 0) {
-			DuanWeiData duanDataget = GameMgr.instance.GetDuanWeiData ((EmDuanWeiType)data.stageId);
-			if (duanDataget != null) {
-				obj2.transform.Find ("icon/name").GetComponent<Text> ().text = duanDataget.name;
-				obj2.transform.Find ("icon").GetComponent<Image>().sprite = Resources.Load<Sprite> (duanDataget.iconPath);
+			DuanWeiData duanWeiData = GameMgr.instance.GetDuanWeiData ((EmDuanWeiType)data.stageId);
+			if (duanWeiData != null) {
+				obj2.transform.Find ("icon/name").GetComponent<Text> ().text = duanWeiData.name;
+				obj2.transform.Find ("icon").GetComponent<Image>().sprite = Resources.Load<Sprite> (duanWeiData.iconPath);
 			}
 		}
 		// Owned items hide the lock and price area and show either "equipped" or "owned".

@@ -103,7 +103,7 @@ namespace DormeRio.UIExtensions
             if (n % 2 != 0) n = n + 1;
 
             float m = n * 0.5f;
-            float eventsum = 0f, oddsum = 0f;
+            float evensum = 0f, oddsum = 0f;
 
             float h = t / n;
 
@@ -112,11 +112,11 @@ namespace DormeRio.UIExtensions
             for (int i = 0; i < m; i++)
             {
                 oddsum += beze_speed((2 * i + 1) * h);
-                if (i > 0) eventsum += beze_speed((2 * i) * h);
+                if (i > 0) evensum += beze_speed((2 * i) * h);
             }
 
             return (beze_speed(0) + beze_speed(t) +
-                    4 * oddsum + 2 * eventsum) * h / 3;
+                    4 * oddsum + 2 * evensum) * h / 3;
         }
 
         private float beze_even(float t)
