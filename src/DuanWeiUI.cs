@@ -98,7 +98,7 @@ public class DuanWeiUI : MonoBehaviour, UIBase
 	{
 		this.callBack = callBack;
 		float f1, f2; 
-		this.Refresh2 (out f1, out f2);
+		this.Refresh_BeforeShenLi (out f1, out f2);
 		StartCoroutine(Refresh_OnShenLi(f1, f2));
 	}
 
@@ -133,7 +133,7 @@ public class DuanWeiUI : MonoBehaviour, UIBase
 		}
 
 		// A rank change plays the icon pulse instead. That path refreshes and fires the callback
-		// through Delay2.
+		// through DelayCallBack.
 		if (PlayerMgr.Instance.IsLevelUpDuanWei != 0) {
 			PlayAnim ();
 		}
@@ -163,8 +163,8 @@ public class DuanWeiUI : MonoBehaviour, UIBase
 				_t.SetDelay(0.3f);
 				_t.OnComplete(() =>
 				{
-					// Invoke finds the method by name, so this string must match Delay2.
-					Invoke("Delay2", 1f);	
+					// Invoke finds the method by name, so this string must match DelayCallBack.
+					Invoke("DelayCallBack", 1f);	
 				});
 				_t.Play();
 
@@ -179,7 +179,7 @@ public class DuanWeiUI : MonoBehaviour, UIBase
 
 	}
 
-	private void Delay2()
+	private void DelayCallBack()
 	{
 		if (callBack != null) {
 			callBack ();
@@ -192,7 +192,7 @@ public class DuanWeiUI : MonoBehaviour, UIBase
 	/// Shows the panel as it was before the match and returns the bar's start (f1) and end (f2).
 	/// The flag means 1 for promoted, -1 for demoted, anything else for the same rank.
 	/// </summary>
-	private void Refresh2(out float f1, out float f2)
+	private void Refresh_BeforeShenLi(out float f1, out float f2)
 	{
 		f1 = 0f; f2 = 0f;
 		DuanWeiData data = null; 	DuanWeiData nextData = null;

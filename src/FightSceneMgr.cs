@@ -55,7 +55,7 @@ public class FightSceneMgr : MonoBehaviour
     private void Awake()
     {
         Instance = this;
-        Single<UIMgr>.Instance.Init2();
+        Single<UIMgr>.Instance.InitFightScene();
         SDKMgr.instance.ShowBanner();
     }
     private void Start()

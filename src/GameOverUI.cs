@@ -157,22 +157,22 @@ public class GameOverUI : MonoBehaviour,UIBase {
     public void OnClickDoubleCoin(int type) {
         SoundMgr.Instance.PlaySound(ClipName.ClipName_UIanniu);
         // Buttons 1, 2 and 3 map to ad ids -4, -6 and -7; any other value passes -1.
-        int bannerId = -1;
+        int pos = -1;
         switch (type)
         {
             case 1:
-                bannerId = -4;
+                pos = -4;
                 break;
             case 2:
-                bannerId = -6;
+                pos = -6;
                 break;
             case 3:
-                bannerId = -7;
+                pos = -7;
                 break;
             default:
                 break;
         }
-        SDKMgr.instance.PlayVedio(bannerId,DoubleCoinCallBack);
+        SDKMgr.instance.PlayVedio(pos,DoubleCoinCallBack);
     }
 
     //领取双倍之后的回调(背考)

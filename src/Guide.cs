@@ -140,7 +140,7 @@ public class Guide : MonoBehaviour
         Single<UIMgr>.Instance.OpenMask();
         // Only the first question of the level's BeiKao list is used for the tutorial.
         DuoYingZiData duoYingZiData = FightSceneMgr.Instance.curGuanQiaData.GetBeiKaoList()[0];
-        int isFound = 0;
+        int foundCount = 0;
         //本组所有的正确读音
         foreach (var str in duoYingZiData.zhengqueList)
         {
@@ -148,17 +148,17 @@ public class Guide : MonoBehaviour
             {
                 if (item.data.Zimu.CompareTo(str) == 0 && item.data.type == EmZiMuType.EmType_Shen)
                 {
-                    isFound++;
+                    foundCount++;
                     targetQiQiuList.Add(item);
                 }
                 else if (item.data.Zimu.CompareTo(str) == 0 && item.data.type == EmZiMuType.EmType_Yun)
                 {
-                    isFound++;
+                    foundCount++;
                     targetQiQiuList.Add(item);
                 }
                 else if (item.data.Zimu.CompareTo(str) == 0 && item.data.type == EmZiMuType.EmType_Diao)
                 {
-                    isFound++;
+                    foundCount++;
                     targetQiQiuList.Add(item);
                 } 
             }
@@ -166,7 +166,7 @@ public class Guide : MonoBehaviour
         // The hand is shown only when exactly three balloons match, one each for initial, final
         // and tone. Any other count empties the list, so clicks are ignored, and leaves the mask
         // open with no hand.
-        if (isFound == 3)
+        if (foundCount == 3)
         {
             ShowHand();
         }

@@ -28,7 +28,7 @@ public class MainUI : MonoBehaviour, UIBase
 
 	public Text duanweiText;
 
-	TiShiTips t;
+	TiShiTips tips;
 
 	void  Start()
 	{
@@ -62,9 +62,9 @@ public class MainUI : MonoBehaviour, UIBase
 		PlayerMgr.Instance.AddPlayerCoin (100,true);
 		Single<DataMgr>.Instance.SaveCacheData_Int ("GetCoined", 1);
 		Refresh ();
-		t = Single<UIMgr>.Instance.GetOneTips ();
-		t.SetData ("获得金币+" + 100, Color.white, 3f, 0);
-		t.Open ();
+		tips = Single<UIMgr>.Instance.GetOneTips ();
+		tips.SetData ("获得金币+" + 100, Color.white, 3f, 0);
+		tips.Open ();
 	}
 
 	public void OnClickSetBut()
@@ -73,9 +73,9 @@ public class MainUI : MonoBehaviour, UIBase
 		Single<UIMgr>.Instance.setUI.Open ();
 		 
 		// Opening another panel dismisses any coin tip still showing.
-		if(t!= null)
+		if(tips != null)
 		{
-			t.Des ();
+			tips.Des ();
 		}
 	}
 
@@ -83,8 +83,8 @@ public class MainUI : MonoBehaviour, UIBase
 	{
 		SoundMgr.Instance.PlaySound (ClipName.ClipName_UIanniu);
 		Single<UIMgr>.Instance.duanweiUI.Open ();
-		if (t != null) {
-			t.Des ();
+		if (tips != null) {
+			tips.Des ();
 		}
 	}
 
@@ -93,8 +93,8 @@ public class MainUI : MonoBehaviour, UIBase
 		SoundMgr.Instance.PlaySound (ClipName.ClipName_shop);
 		Single<UIMgr>.Instance.shopUI.Open ();
 
-		if (t != null) {
-			t.Des ();
+		if (tips != null) {
+			tips.Des ();
 		}
 	}
 
@@ -103,15 +103,15 @@ public class MainUI : MonoBehaviour, UIBase
 		SoundMgr.Instance.PlaySound (ClipName.ClipName_moshi);
 		Single<UIMgr>.Instance.guanQiaSelectUI.Open ();
 
-		if (t != null) {
-			t.Des ();
+		if (tips != null) {
+			tips.Des ();
 		}
 	}
 
 	public void OnClickShenXueBut()
 	{
-		if (t != null) {
-			t.Des ();
+		if (tips != null) {
+			tips.Des ();
 		}
 		SoundMgr.Instance.PlaySound (ClipName.ClipName_moshi);
 		// Compare mode needs the level progress to reach the unlock threshold. Otherwise the hint

@@ -103,12 +103,12 @@ public class QiQiuData
     //碟
     public EmDiaoType diaoType = EmDiaoType.EmDiaoType_Max;
 
-    public QiQiuData(EmZiMuType type,string zimu,EmDiaoType type2,int icon)
+    public QiQiuData(EmZiMuType type,string zimu,EmDiaoType diaoType,int icon)
     {
         this.type = type;
         // Set while diaoType still holds its Max default, so the given text is stored as is.
         Zimu = zimu;
-        diaoType = type2;
+        this.diaoType = diaoType;
         // An unknown icon id leaves icon null.
         if(GameMgr.instance.GetItemDataById(icon) == null) {
             return;

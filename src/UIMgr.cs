@@ -48,7 +48,7 @@ public class UIMgr : Single<UIMgr>
     /// <summary>
     /// 战斗场景
     /// </summary>
-    public void Init2()
+    public void InitFightScene()
     {
         root = _FightUIRoot = GameObject.Find("FightUIRoot").transform;
         beikaoUI = root.GetComponentInChildren<BeiKaoUI>(true);
