@@ -181,7 +181,7 @@ public class FightSceneMgr : MonoBehaviour
         for (int i = 0; i < 4; i++)
         {
             int index = GetRandomIndex(ref indexs);
-            QiQiuList[i].GetComponent<QiQiu>().SetData(qiqiuData[index]);
+            QiQiuList[i].SetData(qiqiuData[index]);
         }
         indexs = new int[] { 0, 1, 2, 3 };    //索引列表
         try
@@ -189,7 +189,7 @@ public class FightSceneMgr : MonoBehaviour
             for (int i = 0; i < 4; i++)
             {
                 int index = GetRandomIndex(ref indexs);
-                QiQiuList[i + 4].GetComponent<QiQiu>().SetData(qiqiuData[index + 4]);
+                QiQiuList[i + 4].SetData(qiqiuData[index + 4]);
             }
         }
         catch (Exception)
@@ -198,9 +198,9 @@ public class FightSceneMgr : MonoBehaviour
         }
         for (int i = 0; i < 4; i++)
         {
-            QiQiuList[i + 8].GetComponent<QiQiu>().SetData(qiqiuData[i + 8]);
+            QiQiuList[i + 8].SetData(qiqiuData[i + 8]);
         }
-        QiQiuList[12].GetComponent<QiQiu>().SetData(qiqiuData[12]);
+        QiQiuList[12].SetData(qiqiuData[12]);
         GameMgr.instance.CanInputOpt = true;
     }
     /// <summary>

@@ -449,10 +449,9 @@ public class GameMgr : MonoBehaviour
     public bool LoadPoolJson()
     {
         TextAsset textAsset = Resources.Load<TextAsset>("Json/Pool");
-        String json = textAsset.text;
         Debug.Log(textAsset.text);
         #region 新的解析 网上开源的原生类 依赖程度低 不会抛异常 需要自己校验
-        foreach (var itemData in Json.Deserialize(json) as Dictionary<string, object>)
+        foreach (var itemData in Json.Deserialize(textAsset.text) as Dictionary<string, object>)
         {
             List<object> jsonItemArrayData = (itemData.Value as List<object>);
             for (int i = 0; i < jsonItemArrayData.Count; i++)

@@ -31,8 +31,7 @@ public class PlatformControl : MonoBehaviour
     public AndroidJavaObject GetAndroidObject()
     {
         AndroidJavaClass ajc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"); //Unity获取Android安卓类 
-        AndroidJavaObject aJO = ajc.GetStatic<AndroidJavaObject>("currentActivity");   //Unity获取Android这个类的实例，通常是Unity中跟Android交互的类，通常需要写一个中间服务类用于交互
-        return aJO;
+        return ajc.GetStatic<AndroidJavaObject>("currentActivity");   //Unity获取Android这个类的实例，通常是Unity中跟Android交互的类，通常需要写一个中间服务类用于交互
     }
 
     /// <summary>

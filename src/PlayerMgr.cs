@@ -144,7 +144,7 @@ public class PlayerMgr {
         Single<AudioSoundMgr>.Instance.CurMusicValue = Single<DataMgr>.Instance.GetCacheData_Float("music_value",1);
         Single<AudioSoundMgr>.Instance.CurSoundvalue = Single<DataMgr>.Instance.GetCacheData_Float("sound_value",1);
         //新手引导
-        Guide.isGuide = Single<DataMgr>.Instance.GetCacheData_Int("guide",1) == 1 ? true : false;
+        Guide.isGuide = Single<DataMgr>.Instance.GetCacheData_Int("guide",1) == 1;
         //背胶已经打出来的题目
         string s = Single<DataMgr>.Instance.GetCacheData_String("player_haddati_ids","-1");
         if (s != "-1")
@@ -166,7 +166,7 @@ public class PlayerMgr {
         //金币模式当前关卡是否完成
         foreach(GuanQiaData data in GameMgr.instance.guanqiaDic[EmFightType.EmSceneType_BeiKao])
         {
-            data.isFinished = Single<DataMgr>.Instance.GetCacheData_Int("level_firstCoin_"+data.id, -1) == 1 ? true : false;
+            data.isFinished = Single<DataMgr>.Instance.GetCacheData_Int("level_firstCoin_"+data.id, -1) == 1;
         }
         //测试
         if (DebugConfig.OpenDebug) {

@@ -151,7 +151,7 @@ public class RuleMgr : MonoBehaviour
                 PlayerMgr.player_Self.playerGameStateType = EmPlayerGameStateType.EmPlayerGameStateType_Fail;
                 if (FightSceneMgr.sceneType == EmFightType.EmSceneType_BeiKao)
                 {
-                    Single<UIMgr>.Instance.beikaoUI.TrueOrErrorShow_TiShi((DuoYingZiData)null);
+                    Single<UIMgr>.Instance.beikaoUI.TrueOrErrorShow_TiShi(null);
                     
                 }
                 for (int i = 0; i < selectedQiQiuList.Count; i++)
@@ -624,11 +624,11 @@ public class RuleMgr : MonoBehaviour
 
                                 if (FightSceneMgr.sceneType == EmFightType.EmSceneType_BeiKao)
                                 {
-                                    Single<UIMgr>.Instance.beikaoUI.ShowXianShi(col.transform.GetComponent<QiQiu>().data);
+                                    Single<UIMgr>.Instance.beikaoUI.ShowXianShi(qiQiu.data);
                                 }
                                 if (FightSceneMgr.sceneType == EmFightType.EmSceneType_ShenXue)
                                 {
-                                    Single<UIMgr>.Instance.shenxueUI.ShowXianShi_Player(col.transform.GetComponent<QiQiu>().data);
+                                    Single<UIMgr>.Instance.shenxueUI.ShowXianShi_Player(qiQiu.data);
                                 }
                             }
                         }

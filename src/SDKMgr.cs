@@ -28,16 +28,14 @@ public class SDKMgr : MonoBehaviour
     {
         if (!OpenSDK)
             return;
-        if (OpenSDK)
-            SDK.showBanner();
+        SDK.showBanner();
     }
 
     public void HideBanner()
     {
         if (!OpenSDK)
             return;
-        if (OpenSDK)
-            SDK.hideBanner();
+        SDK.hideBanner();
     }
 
     /// <summary>

@@ -160,14 +160,14 @@ public class ShenXueUI : MonoBehaviour, UIBase {
         if (duanWeiData != null)
         {
             AI_duanweiIcon.sprite = Resources.Load<Sprite>(duanWeiData.iconPath + "_pd");
-            AI_duanweiIcon.transform.transform.GetComponentInChildren<Text>().text = duanWeiData.name; 
+            AI_duanweiIcon.transform.GetComponentInChildren<Text>().text = duanWeiData.name; 
         }
 
         duanWeiData = GameMgr.instance.GetDuanWeiData(PlayerMgr.player_Self.duanWeiType);
         if (duanWeiData != null)
         {
             player_duanweiIcon.sprite = Resources.Load<Sprite>(duanWeiData.iconPath + "_pd");
-            player_duanweiIcon.transform.transform.GetComponentInChildren<Text>().text = duanWeiData.name;
+            player_duanweiIcon.transform.GetComponentInChildren<Text>().text = duanWeiData.name;
         }
 
         player_curTishiIndex = 0;

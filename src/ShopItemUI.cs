@@ -40,7 +40,7 @@ public class ShopItemUI : MonoBehaviour
 
 		prices.text = data.price.ToString ();
 
-		type = (EmItemType)data.type;
+		type = data.type;
 
 		icon.sprite = Resources.Load<Sprite> (data.path);
 

@@ -87,7 +87,7 @@ namespace DormeRio.UIExtensions
         {
             float xspeed = beze_speed_x(t);
             float yspeed = beze_speed_y(t);
-            return (float) Mathf.Sqrt(Mathf.Pow(xspeed, 2) + Mathf.Pow(yspeed, 2));
+            return Mathf.Sqrt(Mathf.Pow(xspeed, 2) + Mathf.Pow(yspeed, 2));
         }
 
         private float beze_length(float t)
