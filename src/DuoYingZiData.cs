@@ -83,7 +83,7 @@ public class DuoYingZiData
                 qiqiuList.Add(new QiQiuData((EmZiMuType)type, zimuList[i], EmDiaoType.EmDiaoType_Max, 0));
             }
         }
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < (int)EmDiaoType.EmDiaoType_Max; i++)
         {
             qiqiuList.Add(new QiQiuData(EmZiMuType.EmType_Diao, string.Empty, (EmDiaoType)i, 0));
         }

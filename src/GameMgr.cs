@@ -506,12 +506,12 @@ public class GameMgr : MonoBehaviour
         }
         #endregion
         //手动加5个声调和5个混淆
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < (int)EmDiaoType.EmDiaoType_Max; i++)
         {
             ZiMuData tempZiMuData = new ZiMuData();
             tempZiMuData.type = EmZiMuType.EmType_Diao;
             tempZiMuData.diaoType = (EmDiaoType)i;
-            for (int j = 0; j < 5; j++)
+            for (int j = 0; j < (int)EmDiaoType.EmDiaoType_Max; j++)
             {
                 // Tone values are taken to run 0..4, with NoNe as 0.
                 if (j != (int)tempZiMuData.diaoType)

@@ -132,8 +132,8 @@ public class PlayerMgr {
     //读取玩家数据
     public void LoadPlayerData() {
         player_Self.name = Single<DataMgr>.Instance.GetCacheData_String("player_name", DataMgr.PLAYER_DEF_NAME);
-        player_Self.duanWeiType = (EmDuanWeiType)Single<DataMgr>.Instance.GetCacheData_Int("player_duanwei",1);
-        player_Self.duanWei_da_Type = (EmDuanWeiType)Single<DataMgr>.Instance.GetCacheData_Int("player_duanwei_da",1001);
+        player_Self.duanWeiType = (EmDuanWeiType)Single<DataMgr>.Instance.GetCacheData_Int("player_duanwei",(int)EmDuanWeiType.EmDuanWeiType_XueQianBan_0);
+        player_Self.duanWei_da_Type = (EmDuanWeiType)Single<DataMgr>.Instance.GetCacheData_Int("player_duanwei_da",(int)EmDuanWeiType.EmDuanWeiType_Stage_1);
         player_Self.touxiangid =Single<DataMgr>.Instance.GetCacheData_Int("player_headIcon",2);
         player_Self.kaPaiId = Single<DataMgr>.Instance.GetCacheData_Int("player_KapaiIcon",11);
         player_Self.AddCoins(Single<DataMgr>.Instance.GetCacheData_Int("player_coins",0),true);
@@ -181,7 +181,7 @@ public class PlayerMgr {
         // reroll its head icon.
         if (AI_Data == null) {
             //AI的段位为当前玩家的前一段的等级至玩家后一段的等级
-            int duanweiType = UnityEngine.Random.Range(player_Self.duanWeiType == EmDuanWeiType.EmDuanWeiType_XueQianBan_0 ? 1 : (int)player_Self.duanWeiType - 1,
+            int duanweiType = UnityEngine.Random.Range(player_Self.duanWeiType == EmDuanWeiType.EmDuanWeiType_XueQianBan_0 ? (int)EmDuanWeiType.EmDuanWeiType_XueQianBan_0 : (int)player_Self.duanWeiType - 1,
                 player_Self.duanWeiType == EmDuanWeiType.EmDuanWeiType_BoShiShen_4 ? 22 :(int)player_Self.duanWeiType + 1 + 1 );
             // Takes the first entry with a matching stageId. If none matches, AI_Data stays null
             // and ReSet below throws.
