@@ -32,7 +32,7 @@ public class ButtonClickScale : MonoBehaviour, IPointerDownHandler, IPointerEnte
             Guide.OnClickOpt();
     }
 
-    public void CancelSelecte()
+    public void CancelSelect()
     {
         isSelectedStage = false;
         hightKuang.SetActive(false);

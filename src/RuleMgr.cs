@@ -30,7 +30,7 @@ public class RuleMgr : MonoBehaviour
     /// Kept in step with selectedQiQiuList.Count by every add and remove. MouseOpt branches on this
     /// count, not on the list.
     /// </summary>
-    int curSelecedQiQiuCount;
+    int curSelectedQiQiuCount;
     EmPanDuan emPanDuan;
     /// <summary>
     ///  每次操作直接调用判断方法而不是等玩家输入完成后判断方法调用
@@ -390,11 +390,11 @@ public class RuleMgr : MonoBehaviour
         {
             // Highlights are cancelled before the list is cleared; the other order would leave
             // them lit.
-            selectedQiQiuList[i].btclickScale.CancelSelecte();
+            selectedQiQiuList[i].btclickScale.CancelSelect();
         }
         isFirstOptQiQiu = true;
 
-        curSelecedQiQiuCount = 0;
+        curSelectedQiQiuCount = 0;
         selectedQiQiuList.Clear();
         IsOptStart = false;
     }
@@ -409,7 +409,7 @@ public class RuleMgr : MonoBehaviour
 
         List<QiQiu> newList = new List<QiQiu>();
         // Each pass takes at most one balloon of each type. The selection has to hold one initial,
-        // one final and one tone for newList to reach 3, and TryCancelHeighQiQiu keeps the types
+        // one final and one tone for newList to reach 3, and TryCancelHighQiQiu keeps the types
         // distinct.
         while (newList.Count < 3)
         {
@@ -502,7 +502,7 @@ public class RuleMgr : MonoBehaviour
             if (Input.GetMouseButton(0))
             {
                 Vector3 t_pos = Input.mousePosition;
-                if (curSelecedQiQiuCount != 0)
+                if (curSelectedQiQiuCount != 0)
                 {
                     if (curLine != null)
                     {
@@ -516,7 +516,7 @@ public class RuleMgr : MonoBehaviour
                 // The branches run from count 2 down to 0. A pick that raises the count is not
                 // seen again by a lower branch in the same frame, and isClick is cleared so one
                 // click is used once.
-                if (curSelecedQiQiuCount == 2)
+                if (curSelectedQiQiuCount == 2)
                 {
                     Collider2D col = Physics2D.OverlapPoint(Input.mousePosition);
                     if (col && col.transform.tag == "QiQiu")
@@ -530,8 +530,8 @@ public class RuleMgr : MonoBehaviour
                                 // A new balloon of a type already picked replaces the old one
                                 // before being added. The count can therefore stay at 2, and
                                 // PanDuan judges only at 3.
-                                TryCancelHeighQiQiu(qiQiu);
-                                curSelecedQiQiuCount += 1;
+                                TryCancelHighQiQiu(qiQiu);
+                                curSelectedQiQiuCount += 1;
                                 selectedQiQiuList.Add(qiQiu);
                                 linePos1 = qiQiu.transform.position;
 
@@ -549,7 +549,7 @@ public class RuleMgr : MonoBehaviour
                             {
                                 // Touching an already selected balloon again deselects it and
                                 // hides its shown letter.
-                                curSelecedQiQiuCount -= 1;
+                                curSelectedQiQiuCount -= 1;
                                 selectedQiQiuList.Remove(qiQiu);
                                 if (FightSceneMgr.sceneType == EmFightType.EmSceneType_BeiKao)
                                 {
@@ -563,7 +563,7 @@ public class RuleMgr : MonoBehaviour
                         }
                     }
                 }
-                if (curSelecedQiQiuCount == 1)
+                if (curSelectedQiQiuCount == 1)
                 {
                     Collider2D col = Physics2D.OverlapPoint(Input.mousePosition);
                     if (col && col.transform.tag == "QiQiu")
@@ -574,8 +574,8 @@ public class RuleMgr : MonoBehaviour
                             qiQiu.btclickScale.isClick = false;
                             if (qiQiu.btclickScale.isSelectedStage)
                             {
-                                TryCancelHeighQiQiu(qiQiu);
-                                curSelecedQiQiuCount += 1;
+                                TryCancelHighQiQiu(qiQiu);
+                                curSelectedQiQiuCount += 1;
                                 selectedQiQiuList.Add(qiQiu);
                                 linePos1 = qiQiu.transform.position;
 
@@ -590,7 +590,7 @@ public class RuleMgr : MonoBehaviour
                             }
                             else
                             {
-                                curSelecedQiQiuCount -= 1;
+                                curSelectedQiQiuCount -= 1;
                                 selectedQiQiuList.Remove(qiQiu);
 
                                 if (FightSceneMgr.sceneType == EmFightType.EmSceneType_BeiKao)
@@ -605,7 +605,7 @@ public class RuleMgr : MonoBehaviour
                         }
                     }
                 }
-                if (curSelecedQiQiuCount == 0)
+                if (curSelectedQiQiuCount == 0)
                 {
                     Collider2D col = Physics2D.OverlapPoint(Input.mousePosition);
                     if (col && col.transform.tag == "QiQiu")
@@ -618,7 +618,7 @@ public class RuleMgr : MonoBehaviour
                             if (qiQiu.btclickScale.isSelectedStage)
                             {
                                 // The first pick needs no type check, since the list is empty.
-                                curSelecedQiQiuCount += 1;
+                                curSelectedQiQiuCount += 1;
                                 selectedQiQiuList.Add(qiQiu);
                                 linePos1 = qiQiu.transform.position;
 
@@ -660,16 +660,16 @@ public class RuleMgr : MonoBehaviour
     /// Removes only the first earlier balloon of the same type as q, and keeps the count in step.
     /// Does nothing when there is none.
     /// </summary>
-    public void TryCancelHeighQiQiu(QiQiu q)
+    public void TryCancelHighQiQiu(QiQiu q)
     {
         for (int i = 0; i < selectedQiQiuList.Count; i++)
         {
             if (selectedQiQiuList[i] != q &&
                 selectedQiQiuList[i].data.type == q.type)
             {
-                selectedQiQiuList[i].btclickScale.CancelSelecte();
+                selectedQiQiuList[i].btclickScale.CancelSelect();
                 selectedQiQiuList.RemoveAt(i);
-                curSelecedQiQiuCount -= 1;
+                curSelectedQiQiuCount -= 1;
                 return;
             }
         }
@@ -682,7 +682,7 @@ public class RuleMgr : MonoBehaviour
     bool IsHuiCheQiQiu(QiQiu q)
     {
         int index = selectedQiQiuList.IndexOf(q);
-        if (curSelecedQiQiuCount == 2 && index == 0)
+        if (curSelectedQiQiuCount == 2 && index == 0)
         {
             DrawLineMgr.Instance.ClearLine(index);
             if (FightSceneMgr.sceneType == EmFightType.EmSceneType_BeiKao)
@@ -694,12 +694,12 @@ public class RuleMgr : MonoBehaviour
                 Single<UIMgr>.Instance.shenxueUI.HideOneXianShi_Player(selectedQiQiuList[1].data.type);
             }       
             selectedQiQiuList.RemoveAt(1);
-            curSelecedQiQiuCount = 1;
+            curSelectedQiQiuCount = 1;
 
             emPanDuan = EmPanDuan.EmPanDuan_NoOneLine;
             return true;
         }
-        else if (curSelecedQiQiuCount == 3 && index == 1)
+        else if (curSelectedQiQiuCount == 3 && index == 1)
         {
             DrawLineMgr.Instance.ClearLine(index);
             if (FightSceneMgr.sceneType == EmFightType.EmSceneType_BeiKao)
@@ -711,7 +711,7 @@ public class RuleMgr : MonoBehaviour
                 Single<UIMgr>.Instance.shenxueUI.HideOneXianShi_Player(selectedQiQiuList[2].data.type);
             }           
             selectedQiQiuList.RemoveAt(2);
-            curSelecedQiQiuCount = 2;
+            curSelectedQiQiuCount = 2;
 
             emPanDuan = EmPanDuan.EmPanDuan_OneLine;
             return true;

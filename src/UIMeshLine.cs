@@ -30,11 +30,11 @@ public class UIMeshLine : Image
 
         #region 计算角度
         Vector3 dir_unit = (pos2 - pos1).normalized;
-        Vector3 standr_unit_vec = Vector3.right;
+        Vector3 standard_unit_vec = Vector3.right;
         // SignedAngle is measured from the right axis, and the extra 90 degrees makes the image's
         // local up axis, which carries the 19-wide line's length, point from pos1 toward pos2.
         // Example: pos2 straight above pos1 gives 90 + 90 = 180.
-        float angle = Vector2.SignedAngle(standr_unit_vec, dir_unit) + 90;
+        float angle = Vector2.SignedAngle(standard_unit_vec, dir_unit) + 90;
 
         image.transform.eulerAngles = new Vector3(image.transform.eulerAngles.x, image.transform.eulerAngles.y, angle);
         #endregion
