@@ -181,7 +181,7 @@ public static class Scenes
         foreach (ItemAnim anim in new[] { shenxue.player_timeAnim, shenxue.AI_timeAnim, shenxue.player_fenshuAnim, shenxue.AI_fenshuAnim })
             anim.gameObject.AddComponent<DOTweenAnimation>().animationType = DOTweenAnimationType.LocalMove;
         var over = Ui<GameOverUI>("GameOverUI", ui, false);
-        foreach (var ui2 in over.dwUIList) RewardIcons(ui2);
+        foreach (var rankUI in over.dwUIList) RewardIcons(rankUI);
         foreach (var v in over.vedios) Go("img", v);
         // Each panel holds what its branch of GameOverUI.Refresh fills.
         GameObject[] panels = { over.successObj_beiKao, over.failObj_beikao, over.successObj_shenxue, over.failObj_shenxue };

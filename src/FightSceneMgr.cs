@@ -212,7 +212,6 @@ public class FightSceneMgr : MonoBehaviour
         // 0-3 and 4-7.
         int index = ((int)type - 1) * 4;
         ZiMuData zimuData = null;
-        var zimu0 = list[index].Zimu;
         bool isHun = true;
         int j = 0;
         if (list.Count != 13)
